@@ -1,0 +1,1 @@
+CREATE TABLE Images (ImageID TEXT PRIMARY KEY, ImageUrl TEXT, ImageTitle TEXT);
