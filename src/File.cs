@@ -132,7 +132,7 @@ namespace RaltaRo
         public static string SaveFile(HtmlInputFile inputFile, string absolutePath, int maxWidth, int maxHeight)
         {
             string relativePath = SaveFile(inputFile, absolutePath);
-            System.Drawing.Image img = System.Drawing.Image.FromFile(absolutePath + @"\" + relativePath);
+            System.Drawing.Image img = System.Drawing.Image.FromFile(Path.Combine(absolutePath, relativePath));
             System.Drawing.Imaging.ImageFormat rawFormat = img.RawFormat;
 
             Size size = NewSize(maxWidth, maxHeight, img.Width, img.Height);
@@ -170,11 +170,11 @@ namespace RaltaRo
             string fileName = "small_" + relativePath;
             if (jpegICIinfo != null)
             {
-                bitmap.Save(absolutePath + @"\" + fileName, jpegICIinfo, ep);
+                bitmap.Save(Path.Combine(absolutePath, fileName), jpegICIinfo, ep);
             }
             else
             {
-                bitmap.Save(absolutePath + @"\" + fileName, rawFormat);
+                bitmap.Save(Path.Combine(absolutePath, fileName), rawFormat);
             }
             img.Dispose();
             bitmap.Dispose();
@@ -251,7 +251,7 @@ namespace RaltaRo
             {
                 Directory.CreateDirectory(sourceDirName);
             }
-            string color = sourceDirName.Substring(sourceDirName.LastIndexOf("\\") + 1, sourceDirName.Length - sourceDirName.LastIndexOf("\\") - 1);
+            string color = Path.GetFileName(sourceDirName);
 
             if (!Directory.Exists(destDirName + "\\" + color))
             {
@@ -261,7 +261,7 @@ namespace RaltaRo
             string[] sourceFile = Directory.GetFiles(sourceDirName);
             for (int i = 0; i < sourceFile.Length; i++)
             {
-                string filename = sourceFile[i].Substring(sourceFile[i].LastIndexOf("\\") + 1, sourceFile[i].Length - sourceFile[i].LastIndexOf("\\") - 1);
+                string filename = Path.GetFileName(sourceFile[i]);
                 System.IO.File.Copy(sourceFile[i], destDirName + "\\" + color + "\\" + filename, true);
             }
             //复制子目录
@@ -269,7 +269,7 @@ namespace RaltaRo
             DirectoryInfo[] child_dir = sourceDir.GetDirectories();
             for (int i = 0; i < child_dir.Length; i++)
             {
-                string child_color = sourceDirName + "\\" + child_dir[i].ToString();
+                string child_color = sourceDirName + "\\" + child_dir[i].Name;
                 FileCopy(child_color, destDirName + "\\" + color);
             }
         }
