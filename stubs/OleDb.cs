@@ -1,7 +1,6 @@
 // Stand-in for the Windows OLE DB provider and its Access database, which Mono does not implement:
 // only the members that DataManage calls, handing the SQL on to SQLite through Mono.Data.Sqlite.
 // RaltaRo.csproj compiles it only when not building on Windows; these types then win over System.Data's.
-using System.Data;
 using Mono.Data.Sqlite;
 
 namespace System.Data.OleDb
