@@ -24,10 +24,13 @@ namespace RaltaRo
             if (inputFile.PostedFile.FileName != string.Empty)
             {
                 fileName = inputFile.PostedFile.FileName;
-                fileExtension = fileName.Substring(fileName.LastIndexOf("."));
+                if (fileName.LastIndexOf(".") >= 0)
+                {
+                    fileExtension = fileName.Substring(fileName.LastIndexOf("."));
+                }
                 for (int i = 0; i < allowedExtensions.Length; i++)
                 {
-                    if (fileExtension.Equals(allowedExtensions[i]))
+                    if (fileExtension.Equals(allowedExtensions[i], StringComparison.OrdinalIgnoreCase))
                     {
                         return true;
                     }
@@ -113,10 +116,13 @@ namespace RaltaRo
             {
                 // 获取文件名和扩展名
                 fileName = inputFile.PostedFile.FileName;
-                fileExtension = fileName.Substring(fileName.LastIndexOf("."));
+                if (fileName.LastIndexOf(".") >= 0)
+                {
+                    fileExtension = fileName.Substring(fileName.LastIndexOf("."));
+                }
                 // 保存文件
                 uniqueFileName = GetUniqueFileName() + fileExtension;
-                if (absolutePath.LastIndexOf("\\") == absolutePath.Length)
+                if (absolutePath.LastIndexOf("\\") == absolutePath.Length - 1)
                 {
                     inputFile.PostedFile.SaveAs(absolutePath + uniqueFileName);
                 }
@@ -187,24 +193,26 @@ namespace RaltaRo
         /// <param name="inputFile">HtmlInputFile对象</param>
         /// <param name="absolutePath">文件将要保存在的目录绝对路径</param>
         /// <param name="oldFileName">被覆盖的文件名</param>
-        public static void CoverFile(HtmlInputFile inputFile, string absolutePath, string oldFileName)
+        /// <returns>保存后文件名</returns>
+        public static string CoverFile(HtmlInputFile inputFile, string absolutePath, string oldFileName)
         {
-            string uniqueFileName = GetUniqueFileName();
+            string uniqueFileName = string.Empty;
             if (inputFile.PostedFile.FileName != string.Empty)
             {
                 if (oldFileName != string.Empty)
                 {
                     DeleteFile(absolutePath, oldFileName);
                 }
-                SaveFile(inputFile, absolutePath);
+                uniqueFileName = SaveFile(inputFile, absolutePath);
             }
+            return uniqueFileName;
         }
         /// <summary>
         /// 根据传过来的的目录及文件名删除磁盘上的文件
         /// </summary>
         public static void DeleteFile(string absolutePath, string fileName)
         {
-            if (absolutePath.LastIndexOf("\\") == absolutePath.Length)
+            if (absolutePath.LastIndexOf("\\") == absolutePath.Length - 1)
             {
                 if (System.IO.File.Exists(absolutePath + fileName))
                 {
@@ -278,7 +286,7 @@ namespace RaltaRo
         /// </summary>
         public static string GetUniqueFileName()
         {
-            return DateTime.Now.ToString("yyyyMMddhhmmss");
+            return DateTime.Now.ToString("yyyyMMddHHmmssfff");
         }
         #endregion
     }

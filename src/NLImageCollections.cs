@@ -20,7 +20,10 @@ namespace RaltaRo
         }
         public void Romove(NLImage I)
         {
-            ImageCount--;
+            if (InnerList.Contains(I))
+            {
+                ImageCount--;
+            }
             InnerList.Remove(I);
         }
         public int ImageCount

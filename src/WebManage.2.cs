@@ -18,7 +18,7 @@ namespace RaltaRo
             Regex regexPhone = new Regex("[0-9]*[.][0-9]*[.][0-9]*");
             Regex regexmobile = new Regex("[0-9]*[-][0-9]*[-][0-9]*");
             string formatFloat = "^([-]|[.]|[-.]|[0-9])[0-9]*[.]*[0-9]+$";
-            string formatInt = "^([-]|[0-9])[0-9]*$";
+            string formatInt = "^[-]?[0-9]+$";
 
             Regex reg2 = new Regex("(" + formatFloat + ")|(" + formatInt +")");
 
@@ -33,7 +33,7 @@ namespace RaltaRo
         //获取系统时间
         public static string GetUniqueFileName()
         {
-            return DateTime.Now.ToString("yyyyMMddhhmmss");
+            return DateTime.Now.ToString("yyyyMMddHHmmssfff");
         }
         /// <summary>
         /// 去除html

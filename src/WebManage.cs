@@ -131,7 +131,7 @@ namespace RaltaRo
         {
             try
             {
-                HttpContext.Current.Response.Write("连接数据出错！出错原因：" + err);
+                HttpContext.Current.Response.Write("连接数据出错！出错原因：" + HttpUtility.HtmlEncode(err));
                 HttpContext.Current.Response.End();
             }
             catch

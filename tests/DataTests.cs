@@ -73,9 +73,9 @@ namespace RaltaRo.Tests
         [Fact]
         public void BadSqlInAPageWritesTheErrorAndEndsTheResponse()
         {
-            string response = Site.Get("Upload.aspx", "sql=selec%20x");
+            string response = Site.Get("Upload.aspx", "sql=%3C");
             Assert.StartsWith("连接数据出错！出错原因：", response);
-            Assert.Contains("syntax error", response);
+            Assert.Contains("near &quot;&lt;&quot;: syntax error", response);
             Assert.DoesNotContain("not ended", response);
         }
     }

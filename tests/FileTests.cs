@@ -30,6 +30,8 @@ namespace RaltaRo.Tests
         public void UploadChecksTakeImagesAndRefuseOtherFiles()
         {
             Assert.Equal("True True", Site.Post("Upload.aspx", "a.png", Png(2, 2), "job", "check"));
+            Assert.Equal("True True", Site.Post("Upload.aspx", "A.PNG", Png(2, 2), "job", "check"));
+            Assert.Equal("False True", Site.Post("Upload.aspx", "png", Png(2, 2), "job", "check"));
             Assert.Equal("False True", Site.Post("Upload.aspx", "a.txt", new byte[] { 65 }, "job", "check"));
             Assert.Equal("False True", Site.Post("Upload.aspx", "", new byte[0], "job", "check"));
             Assert.Equal("True False", Site.Post("Upload.aspx", "big.png", new byte[5000 * 1024 + 1], "job", "check"));
@@ -41,8 +43,12 @@ namespace RaltaRo.Tests
             string folder = NewFolder();
             byte[] png = Png(3, 3);
             string name = Site.Post("Upload.aspx", "a.png", png, "job", "save", "folder", folder);
-            Assert.Matches("^[0-9]{14}\\.png$", name);
+            byte[] next = Png(4, 4);
+            string nextName = Site.Post("Upload.aspx", "b.png", next, "job", "save", "folder", folder);
+            Assert.Matches("^[0-9]{17}\\.png$", name);
             Assert.Equal(png, System.IO.File.ReadAllBytes(Path.Combine(Site.Dir, folder, name)));
+            Assert.Equal(next, System.IO.File.ReadAllBytes(Path.Combine(Site.Dir, folder, nextName)));
+            Assert.Matches("^[0-9]{17}$", Site.Post("Upload.aspx", "png", png, "job", "save", "folder", folder));
         }
 
         [Theory]
@@ -67,10 +73,10 @@ namespace RaltaRo.Tests
             Directory.CreateDirectory(Path.Combine(Site.Dir, folder));
             System.IO.File.WriteAllText(Path.Combine(Site.Dir, folder, "old.png"), "old");
             byte[] png = Png(2, 2);
-            Site.Post("Upload.aspx", "new.png", png, "job", "cover", "folder", folder, "old", "old.png");
+            string name = Site.Post("Upload.aspx", "new.png", png, "job", "cover", "folder", folder, "old", "old.png");
             string[] files = Directory.GetFiles(Path.Combine(Site.Dir, folder));
             Assert.Single(files);
-            Assert.Equal(png, System.IO.File.ReadAllBytes(files[0]));
+            Assert.Equal(png, System.IO.File.ReadAllBytes(Path.Combine(Site.Dir, folder, name)));
         }
 
         [Fact]

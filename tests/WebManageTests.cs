@@ -24,8 +24,9 @@ namespace RaltaRo.Tests
         [Fact]
         public void UniqueNamesAreTimeStampsAndNewGuids()
         {
-            Assert.Matches("^[0-9]{14}$", File.GetUniqueFileName());
-            Assert.Matches("^[0-9]{14}$", WebManage.GetUniqueFileName());
+            string before = DateTime.Now.ToString("yyyyMMddHHmmssfff");
+            Assert.InRange(File.GetUniqueFileName(), before, DateTime.Now.ToString("yyyyMMddHHmmssfff"));
+            Assert.InRange(WebManage.GetUniqueFileName(), before, DateTime.Now.ToString("yyyyMMddHHmmssfff"));
             Guid first = Guid.Parse(WebManage.GetNewNewsGuid());
             Assert.NotEqual(first, Guid.Parse(WebManage.GetNewNewsGuid()));
         }

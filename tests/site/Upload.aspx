@@ -23,7 +23,7 @@
                 Response.Write(RaltaRo.File.SaveFile(upload, folder, 100, 100));
                 break;
             case "cover":
-                RaltaRo.File.CoverFile(upload, folder, Request.Form["old"]);
+                Response.Write(RaltaRo.File.CoverFile(upload, folder, Request.Form["old"]));
                 break;
         }
         Response.End();
