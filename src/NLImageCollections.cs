@@ -39,13 +39,11 @@ namespace RaltaRo
         }
         public Image findImage(int OrderID)
         {
-            NLImage I = null;
             Image item = new Image();
             foreach (NLImage i in this)
             {
                 if (i.OrderID == OrderID)
                 {
-                    I = i;
                     item.AlternateText = i.ImageTitle;
                     item.ImageUrl = i.ImageUrl;
                     break;
