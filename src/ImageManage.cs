@@ -16,11 +16,11 @@ namespace RaltaRo
         public static Image ImageIDForImagesSet(string ImageID, int PageType)
         {
             Image i = new Image();
-            string SelectSql = "select ImageID,ImageUrl,ImageTitle from Images where ImageID='" + ImageID.ToString().Replace("'", "''") + "'";//绑定页面Image的Url;  
+            string SelectSql = "select ImageID,ImageUrl,ImageTitle from Images where ImageID='" + ImageID.Replace("'", "''") + "'";//绑定页面Image的Url;  
             DataSet ds = DataManage.GetDSsql(SelectSql);
             if (ds.Tables[0].Rows.Count != 0)
             {
-                if (PageType == 0)
+                if (PageType == (int)ImageManage.PageType.Default)
                     i.ImageUrl = ds.Tables[0].Rows[0]["ImageUrl"].ToString();
                 else
                     i.ImageUrl = "../" + ds.Tables[0].Rows[0]["ImageUrl"].ToString();
