@@ -41,9 +41,7 @@ namespace RaltaRo
         public static string striphtml(string strhtml)
         {
             string stroutput = strhtml;
-            Regex regexp = null;
-
-            regexp = new Regex("<[^>]+>|</[^>]+>");//正则化
+            Regex regexp = new Regex("<[^>]+>|</[^>]+>");//正则化
             stroutput = regexp.Replace(stroutput, "");
             return stroutput;
         }
