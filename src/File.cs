@@ -259,26 +259,26 @@ namespace RaltaRo
             {
                 Directory.CreateDirectory(sourceDirName);
             }
-            string color = Path.GetFileName(sourceDirName);
+            string dirName = Path.GetFileName(sourceDirName);
 
-            if (!Directory.Exists(destDirName + "\\" + color))
+            if (!Directory.Exists(destDirName + "\\" + dirName))
             {
-                Directory.CreateDirectory(destDirName + "\\" + color);
+                Directory.CreateDirectory(destDirName + "\\" + dirName);
             }
             //复制文件列表
             string[] sourceFile = Directory.GetFiles(sourceDirName);
             for (int i = 0; i < sourceFile.Length; i++)
             {
                 string filename = Path.GetFileName(sourceFile[i]);
-                System.IO.File.Copy(sourceFile[i], destDirName + "\\" + color + "\\" + filename, true);
+                System.IO.File.Copy(sourceFile[i], destDirName + "\\" + dirName + "\\" + filename, true);
             }
             //复制子目录
             DirectoryInfo sourceDir = new DirectoryInfo(sourceDirName);
             DirectoryInfo[] child_dir = sourceDir.GetDirectories();
             for (int i = 0; i < child_dir.Length; i++)
             {
-                string child_color = sourceDirName + "\\" + child_dir[i].Name;
-                FileCopy(child_color, destDirName + "\\" + color);
+                string childDirName = sourceDirName + "\\" + child_dir[i].Name;
+                FileCopy(childDirName, destDirName + "\\" + dirName);
             }
         }
         /// <summary>
